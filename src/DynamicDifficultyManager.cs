@@ -1,0 +1,31 @@
+using UnityEngine;
+
+/// <summary>
+/// Keeps the difficulty chosen in the level picker in PlayerPrefs.
+/// </summary>
+public class DynamicDifficultyManager : MonoBehaviour
+{
+    public static DynamicDifficultyManager Instance;
+
+    public enum Difficulty
+    {
+        EASY,
+        MEDIUM,
+        HARD
+    }
+
+    void Awake()
+    {
+        Instance = this;
+    }
+
+    public void DifficultySelected(int difficulty)
+    {
+        PlayerPrefs.SetInt("Difficulty", difficulty);
+    }
+
+    public Difficulty GetDifficultyHighlight()
+    {
+        return (Difficulty)PlayerPrefs.GetInt("Difficulty");
+    }
+}
