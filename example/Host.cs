@@ -51,7 +51,7 @@ public static class Host
         TimeManager time = Add("", "TimeManager", true).AddComponent<TimeManager>();
         time.m_EnemiesInLevel = new[] { 5, 10, 15, 20, 25 };
         time.m_MinutesToBeat = new[] { 1, 1, 2, 2, 3 };
-        time.m_SecondsToBeat = new[] { 30, 5, 0, 45, 15 };
+        time.m_SecondsToBeat = new[] { 30, 5, 45, 0, 15 };
         GameObject completed = Add("", "CompletedLevel", false);
         GameObject[] normalLook = Enumerable.Range(0, 8).Select(i => Add("", "NormalLook" + i, true)).ToArray();
 
@@ -81,7 +81,7 @@ public static class Host
             button.gameObject.AddComponent<Image>();
             button.Index = i;
             button.LevelSceneName = "Level" + i;
-            button.m_Lock = Add("LevelSelect", "Lock" + i, true);
+            button.m_Lock = Add("LevelSelect", "Lock" + i, false);
             button.m_Stars = Enumerable.Range(1, 3).Select(j => Add("LevelSelect", "Level" + i + "Star" + j, true).AddComponent<Image>()).ToArray();
             weapons[i - 1] = new Sprite { name = "Weapon" + i };
         }
@@ -184,29 +184,22 @@ public static class Host
     {
         string[] name = words[0].Split('.');
         Type type = typeof(LevelSelectManager).Assembly.GetType(name[0]);
-        MethodInfo method = type == null || name.Length < 2 ? null : type.GetMethod(name[1]);
-        Component target = method == null ? null : Active().Select(o => o.GetComponent(type)).FirstOrDefault(c => c);
-        GameObject obj = words.Length > 1 ? Find(words[1]) : null;
-        ParameterInfo[] parameters = method == null ? new ParameterInfo[0] : method.GetParameters();
-        if (!target)
+        MethodInfo method = type?.GetMethod(name.Last());
+        Component target = type == null ? null : Active().Select(o => o.GetComponent(type)).FirstOrDefault(c => c);
+        GameObject obj = Find(words.Last());
+        if (method == null || !target || !obj && method.GetParameters().Any(p => p.ParameterType != typeof(PointerEventData)))
         {
-            Console.WriteLine(method == null ? "Unknown " + words[0] : "No active " + name[0]);
+            Console.WriteLine("Unknown or inactive: " + string.Join(" ", words));
+            return;
         }
-        else if (!obj && parameters.Any(p => p.ParameterType != typeof(PointerEventData)))
+        try
         {
-            Console.WriteLine("No object " + (words.Length > 1 ? words[1] : "named"));
+            method.Invoke(target, method.GetParameters().Select(p => p.ParameterType == typeof(PointerEventData) ? new PointerEventData() : (object)obj.GetComponent(p.ParameterType)).ToArray());
         }
-        else
+        catch (TargetInvocationException e)
         {
-            try
-            {
-                method.Invoke(target, parameters.Select(p => p.ParameterType == typeof(PointerEventData) ? new PointerEventData() : (object)obj.GetComponent(p.ParameterType)).ToArray());
-            }
-            catch (TargetInvocationException e)
-            {
-                // As in Unity, an exception in a click is logged and the game goes on.
-                Console.WriteLine(e.InnerException);
-            }
+            // As in Unity, an exception in a click is logged and the game goes on.
+            Console.WriteLine(e.InnerException);
         }
     }
 

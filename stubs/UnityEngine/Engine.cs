@@ -17,36 +17,24 @@ namespace UnityEngine;
 public static class PlayerPrefs
 {
     const string FileName = "PlayerPrefs.txt";
-    static Dictionary<string, int> prefs;
-
-    static Dictionary<string, int> Prefs
-    {
-        get
-        {
-            if (prefs == null)
-            {
-                prefs = File.Exists(FileName)
-                    ? File.ReadAllLines(FileName).Select(l => l.Split('=')).ToDictionary(p => p[0], p => int.Parse(p[1]))
-                    : new Dictionary<string, int>();
-            }
-            return prefs;
-        }
-    }
+    static readonly Dictionary<string, int> prefs = File.Exists(FileName)
+        ? File.ReadAllLines(FileName).Select(l => l.Split('=')).ToDictionary(p => p[0], p => int.Parse(p[1]))
+        : new Dictionary<string, int>();
 
     public static int GetInt(string key, int defaultValue = 0)
     {
-        return Prefs.GetValueOrDefault(key, defaultValue);
+        return prefs.GetValueOrDefault(key, defaultValue);
     }
 
     public static void SetInt(string key, int value)
     {
-        Prefs[key] = value;
+        prefs[key] = value;
         Save();
     }
 
     public static void DeleteAll()
     {
-        Prefs.Clear();
+        prefs.Clear();
         Save();
     }
 

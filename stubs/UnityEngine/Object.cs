@@ -27,16 +27,6 @@ public class Object
         return !(a == b);
     }
 
-    public override bool Equals(object other)
-    {
-        return this == other as Object;
-    }
-
-    public override int GetHashCode()
-    {
-        return base.GetHashCode();
-    }
-
     public static T[] FindObjectsOfType<T>() where T : Object
     {
         return GameObject.all.Where(g => g.activeSelf).SelectMany(g => g.components).OfType<T>().ToArray();
