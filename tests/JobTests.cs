@@ -300,7 +300,8 @@ public class AdTests : SceneTest
         Units[1].id = null;
         try
         {
-            Assert.False(mNectarAdNetwork.PlayAd("Ad4Trailers", false));
+            // Nothing reaches the SDK.
+            Assert.Equal("", Output(() => Assert.False(mNectarAdNetwork.PlayAd("Ad4Trailers", false))));
         }
         finally
         {
