@@ -206,7 +206,7 @@ public static class Host
     // Leaves the old scene (its manager, added last, disabled first) and enters the new one.
     static void SwitchScene()
     {
-        if (SceneManagement.Name == m_Scene)
+        if (SceneManager.GetActiveScene().name == m_Scene)
         {
             return;
         }
@@ -217,7 +217,7 @@ public static class Host
                 m_Objects[i].obj.SetActive(false);
             }
         }
-        m_Scene = SceneManagement.Name;
+        m_Scene = SceneManager.GetActiveScene().name;
         foreach (var o in m_Objects.Where(o => o.scene == m_Scene))
         {
             o.obj.SetActive(o.active);
@@ -226,7 +226,7 @@ public static class Host
 
     static void Print()
     {
-        Console.WriteLine("[" + SceneManagement.Name + "]");
+        Console.WriteLine("[" + SceneManager.GetActiveScene().name + "]");
         foreach (GameObject obj in Active())
         {
             Text text = obj.GetComponent<Text>();

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Drives the level picker: dims every level button, applies unlock and star state, and fills the
@@ -61,7 +62,7 @@ public class LevelSelectManager : MonoBehaviour
         LevelUnlock();
         // Outside the LevelSelect scene the m_NormalLook objects are hidden; OnDisable restores
         // them so the next enable starts from a known state.
-        if (SceneManagement.Name != "LevelSelect")
+        if (SceneManager.GetActiveScene().name != "LevelSelect")
         {
             for (int i = 0; i < m_NormalLook.Length; i++){
                 m_NormalLook[i].SetActive(false);
@@ -78,7 +79,7 @@ public class LevelSelectManager : MonoBehaviour
     {
         if (Input.GetKeyDown(KeyCode.Escape))
         {
-            SceneManagement.Load("Menu");
+            SceneManager.LoadScene("Menu");
         }
     }
 
@@ -114,7 +115,7 @@ public class LevelSelectManager : MonoBehaviour
 
                 // The comic is shown instead of loading only for Level1 picked from the
                 // LevelSelect scene; the comic panel is then responsible for starting the level.
-                if (showComic && "LevelSelect" == SceneManagement.Name && "Level1" == m_LevelSelected.LevelSceneName)
+                if (showComic && "LevelSelect" == SceneManager.GetActiveScene().name && "Level1" == m_LevelSelected.LevelSceneName)
                 {
                     comicPanel.SetActive(true);
                 }
@@ -200,7 +201,7 @@ public class LevelSelectManager : MonoBehaviour
     {
         m_InformationPanel.SetActive(false);
         m_PlayButton.gameObject.SetActive(false);
-        if (SceneManagement.Name != "LevelSelect")
+        if (SceneManager.GetActiveScene().name != "LevelSelect")
         {
             m_CompletedLevel.SetActive(true);
         }

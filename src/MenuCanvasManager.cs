@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Soomla.Store;
 using Soomla.Store.Example;
 
@@ -36,7 +37,7 @@ public class MenuCanvasManager : MonoBehaviour
     {
 		// Called before the scene load so the power-up timing is recorded while still in the menu.
 		PowerUp.WaitedForPlay();
-        SceneManagement.Load("LevelSelect");
+        SceneManager.LoadScene("LevelSelect");
     }
 
     public void TrailerButton()
@@ -46,7 +47,7 @@ public class MenuCanvasManager : MonoBehaviour
 
     public void CreditButton()
     {
-        SceneManagement.Load("Credits");
+        SceneManager.LoadScene("Credits");
     }
 
     public void LoadTutorial(LevelSelectManager _mngr)

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -131,7 +132,7 @@ public class LevelSelectTests : SceneTest
         Run("MenuCanvasManager.PlayButton", "LevelSelectManager.SelectThisObject Level1", "LevelSelectManager.LoadSelectedLevel");
         Assert.True(Shown("ComicPanel"));
         Assert.False(Shown("InformationPanel"));
-        Assert.Equal("LevelSelect", SceneManagement.Name);
+        Assert.Equal("LevelSelect", SceneManager.GetActiveScene().name);
     }
 
     [Fact]
@@ -139,9 +140,9 @@ public class LevelSelectTests : SceneTest
     {
         PlayerPrefs.SetInt("levelUnlocked2", 1);
         Run("MenuCanvasManager.PlayButton", "LevelSelectManager.SelectThisObject Level3", "LevelSelectManager.LoadSelectedLevel");
-        Assert.Equal("LevelSelect", SceneManagement.Name);
+        Assert.Equal("LevelSelect", SceneManager.GetActiveScene().name);
         Run("LevelSelectManager.RateUsOverTake", "LevelSelectManager.SelectThisObject Level2", "LevelSelectManager.LoadSelectedLevel");
-        Assert.Equal("Level2", SceneManagement.Name);
+        Assert.Equal("Level2", SceneManager.GetActiveScene().name);
         // Leaving the picker shows the normal look again.
         Assert.True(Shown("NormalLook2"));
     }
@@ -178,7 +179,7 @@ public class MenuTests : SceneTest
         Action onQuit = () => quit = true;
         Application.quitting += onQuit;
         Run("MenuCanvasManager.PlayButton", "Escape");
-        Assert.Equal("Menu", SceneManagement.Name);
+        Assert.Equal("Menu", SceneManager.GetActiveScene().name);
         Assert.False(quit);
         Run("Escape");
         Application.quitting -= onQuit;
@@ -191,14 +192,14 @@ public class MenuTests : SceneTest
         float before = Time.realtimeSinceStartup;
         Run("MenuCanvasManager.PlayButton");
         Assert.InRange(PowerUp.m_PlayPressedTime, before, Time.realtimeSinceStartup);
-        Assert.Equal("LevelSelect", SceneManagement.Name);
+        Assert.Equal("LevelSelect", SceneManager.GetActiveScene().name);
     }
 
     [Fact]
     public void CreditsOpensTheCreditsScene()
     {
         Run("MenuCanvasManager.CreditButton");
-        Assert.Equal("Credits", SceneManagement.Name);
+        Assert.Equal("Credits", SceneManager.GetActiveScene().name);
     }
 
     [Fact]
@@ -206,10 +207,10 @@ public class MenuTests : SceneTest
     {
         Host.Find("TutorialPanel").SetActive(true);
         Run("MenuCanvasManager.LoadTutorial Tutorial");
-        Assert.Equal("Menu", SceneManagement.Name);
+        Assert.Equal("Menu", SceneManager.GetActiveScene().name);
         Assert.False(Shown("TutorialPanel"));
         Run("MenuCanvasManager.LoadTutorial Tutorial");
-        Assert.Equal("Level0", SceneManagement.Name);
+        Assert.Equal("Level0", SceneManager.GetActiveScene().name);
     }
 
     [Fact]
