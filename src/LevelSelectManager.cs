@@ -42,12 +42,12 @@ public class LevelSelectManager : MonoBehaviour
     {
         if (!launchController)
         {
-            launchController = Locator.Get<LaunchController>();
+            launchController = FindObjectOfType<LaunchController>();
         }
 
         if (!manager)
         {
-            manager = Locator.Get<UIManager>();
+            manager = FindObjectOfType<UIManager>();
         }
 
         if (launchController && !dificultyManager)
@@ -107,7 +107,7 @@ public class LevelSelectManager : MonoBehaviour
         {
             if (!manager)
             {
-                manager = Locator.Get<UIManager>();
+                manager = FindObjectOfType<UIManager>();
             }
 
             if (manager)
@@ -273,10 +273,10 @@ public class LevelSelectManager : MonoBehaviour
 
     public void EasyMode()
     {
-        // Falls back to the locator when OnEnable found no manager on the launch controller.
+        // Falls back to a scene search when OnEnable found no manager on the launch controller.
         if(!dificultyManager)
         {
-            dificultyManager = Locator.Get<DynamicDifficultyManager>();
+            dificultyManager = FindObjectOfType<DynamicDifficultyManager>();
         }
         // 0, 1 and 2 stand for easy, medium and hard in the three mode methods.
         dificultyManager.DifficultySelected(0);
@@ -290,7 +290,7 @@ public class LevelSelectManager : MonoBehaviour
     {
         if (!dificultyManager)
         {
-            dificultyManager = Locator.Get<DynamicDifficultyManager>();
+            dificultyManager = FindObjectOfType<DynamicDifficultyManager>();
         }
         dificultyManager.DifficultySelected(1);
         difficultyButtons.easy.SetUnselected();
@@ -302,7 +302,7 @@ public class LevelSelectManager : MonoBehaviour
     {
         if (!dificultyManager)
         {
-            dificultyManager = Locator.Get<DynamicDifficultyManager>();
+            dificultyManager = FindObjectOfType<DynamicDifficultyManager>();
         }
         dificultyManager.DifficultySelected(2);
         difficultyButtons.easy.SetUnselected();

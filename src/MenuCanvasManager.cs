@@ -9,7 +9,7 @@ public class MenuCanvasManager : MonoBehaviour
 
     void Start()
     {
-        manager = Locator.Get<UIManager>();
+        manager = FindObjectOfType<UIManager>();
 
     }
     void Update()
