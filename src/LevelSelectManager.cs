@@ -200,7 +200,7 @@ public class LevelSelectManager : MonoBehaviour
     public void CloseInformationPanel()
     {
         m_InformationPanel.SetActive(false);
-        m_PlayButton.gameObject.SetActive(false);
+        m_PlayButton.SetActive(false);
         if (SceneManager.GetActiveScene().name != "LevelSelect")
         {
             m_CompletedLevel.SetActive(true);
