@@ -19,9 +19,9 @@ public class DynamicDifficultyManager : MonoBehaviour
         Instance = this;
     }
 
-    public void DifficultySelected(int difficulty)
+    public void DifficultySelected(Difficulty difficulty)
     {
-        PlayerPrefs.SetInt("Difficulty", difficulty);
+        PlayerPrefs.SetInt("Difficulty", (int)difficulty);
     }
 
     public Difficulty GetDifficultyHighlight()

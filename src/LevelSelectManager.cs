@@ -278,8 +278,7 @@ public class LevelSelectManager : MonoBehaviour
         {
             dificultyManager = FindObjectOfType<DynamicDifficultyManager>();
         }
-        // 0, 1 and 2 stand for easy, medium and hard in the three mode methods.
-        dificultyManager.DifficultySelected(0);
+        dificultyManager.DifficultySelected(DynamicDifficultyManager.Difficulty.EASY);
         difficultyButtons.medium.SetUnselected();
         difficultyButtons.hard.SetUnselected();
         difficultyButtons.easy.SetSelected();
@@ -292,7 +291,7 @@ public class LevelSelectManager : MonoBehaviour
         {
             dificultyManager = FindObjectOfType<DynamicDifficultyManager>();
         }
-        dificultyManager.DifficultySelected(1);
+        dificultyManager.DifficultySelected(DynamicDifficultyManager.Difficulty.MEDIUM);
         difficultyButtons.easy.SetUnselected();
         difficultyButtons.hard.SetUnselected();
         difficultyButtons.medium.SetSelected();
@@ -304,7 +303,7 @@ public class LevelSelectManager : MonoBehaviour
         {
             dificultyManager = FindObjectOfType<DynamicDifficultyManager>();
         }
-        dificultyManager.DifficultySelected(2);
+        dificultyManager.DifficultySelected(DynamicDifficultyManager.Difficulty.HARD);
         difficultyButtons.easy.SetUnselected();
         difficultyButtons.medium.SetUnselected();
         difficultyButtons.hard.SetSelected();
